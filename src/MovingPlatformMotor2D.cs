@@ -32,7 +32,7 @@ public class MovingPlatformMotor2D : MonoBehaviour
     public Vector2 previousPosition { get; private set; }
 
 
-    public System.Action<PlatformerMotor2D> onPlatformerMotorContact;
+    public System.Action<CharacterController2D> onPlatformerMotorContact;
 
 
 
