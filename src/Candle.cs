@@ -29,9 +29,8 @@ public class Candle : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Burns a fixed amount per frame, not per second, so life drains faster at higher frame
-        // rates.
-        curlifeTime -= burnSpeed;
+        // Burns burnSpeed per second, whatever the frame rate.
+        curlifeTime -= burnSpeed * Time.deltaTime;
         // Only a value below zero triggers the restart; exactly zero lasts one more frame.
         if (curlifeTime < 0)
         {

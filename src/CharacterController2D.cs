@@ -53,6 +53,12 @@ public class CharacterController2D : MonoBehaviour
                 {
                      m_Ice = true;
                 }
+                // Tells a moving platform underfoot that the player touches it.
+                MovingPlatformMotor2D platform = colliders[i].GetComponent<MovingPlatformMotor2D>();
+                if (platform != null && platform.onPlatformerMotorContact != null)
+                {
+                    platform.onPlatformerMotorContact(this);
+                }
             }
 
         }
